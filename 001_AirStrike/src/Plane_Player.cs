@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[RequireComponent(typeof(PlayerManager))]
+public class Plane_Player : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class PlayerDead : FlightOnDead {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	public override void OnDead(GameObject killer) {
+		string Killer    = "";
+		string KillerLOD = "";
+		string KillerType    = "";
+		
+		string Player    = "";
+		string PlayerType    = "";
+		
+		if(killer) {
+			Killer = killer.name;
+			KillerLOD = "";
+		}
+		Player = this.gameObject.name;
+        if (gameObject)
+        {
+            PlayerType = gameObject.tag;
+        }
+		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Player,KillerType,PlayerType,KillerLOD));
+
+		base.OnDead(killer); 
+		
+	}
+}
