@@ -2,6 +2,7 @@ using Soomla.Store;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
+using System.Linq;
 using AirStrike;
 
 /// <summary>
@@ -94,7 +95,7 @@ public class IAPAsset : IStoreAssets {
 	/// The virtual goods.
 	/// </returns>
 	public VirtualGood[] GetGoods() {
-		return vg_list.ToArray();
+		return vg_list.Concat(ltvg_list).ToArray();
 	}
 	
 	/// <summary>

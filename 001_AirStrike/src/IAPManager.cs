@@ -11,7 +11,7 @@ public class IAPManager
 	public void Start () {
         try
         {
-            iap_event_handler = new IAPEventHandler();
+            if (iap_event_handler == null) iap_event_handler = new IAPEventHandler();
             SoomlaStore.Initialize(new IAPAsset());
         }
         catch (Exception e)

@@ -26,9 +26,12 @@ public abstract class IGameState {
 		{
 			case EnterExitState.None:
 			break;
+			case EnterExitState.OpenUI:
+			// An opener re-entered after an OpenUI switch kept its screen up, so it is not shown
+			// again.
+			break;
 			default:
-			// Any enter mode other than None shows the UI, so stateParam must be non-null for
-			// those modes.
+			// Any other enter mode shows the UI, so stateParam must be non-null for those modes.
 			UIManager.UIManagerScript.ShowUI(state,stateParam.nextZ,stateParam.nextCameraDepth);
 			break;
 		}

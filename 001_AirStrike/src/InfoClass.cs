@@ -14,12 +14,6 @@ public class MissileInfo{
     public List<Price> price_list;
 }
 
-public class Price {
-    public float price;
-    public string price_unit;
-    public int num;
-}
-
 public class NicknameInfo{
 	public int id;
 	public string name;

@@ -1,0 +1,11 @@
+namespace AirStrike
+{
+	public enum OPState
+	{
+		NONE,
+		ADD,
+		SUBTRACT,
+		ACTIVATE,
+		DEACTIVATE
+	}
+}
