@@ -11,6 +11,7 @@ namespace UnityEngine
         internal static double s_Time;
         internal static double s_Realtime;
         internal static float s_DeltaTime;
+        internal static float s_UnscaledDeltaTime;
 
         public static float timeScale { get; set; } = 1f;
 
@@ -18,6 +19,12 @@ namespace UnityEngine
         public static float deltaTime
         {
             get { return s_DeltaTime; }
+        }
+
+        /// <summary>Seconds of the last frame, not scaled.</summary>
+        public static float unscaledDeltaTime
+        {
+            get { return s_UnscaledDeltaTime; }
         }
 
         /// <summary>Scaled seconds since the start.</summary>
@@ -35,6 +42,7 @@ namespace UnityEngine
         internal static void Advance(float seconds)
         {
             s_DeltaTime = seconds * timeScale;
+            s_UnscaledDeltaTime = seconds;
             s_Time += s_DeltaTime;
             s_Realtime += seconds;
         }
@@ -44,6 +52,7 @@ namespace UnityEngine
             s_Time = 0;
             s_Realtime = 0;
             s_DeltaTime = 0;
+            s_UnscaledDeltaTime = 0;
             timeScale = 1f;
         }
     }
