@@ -88,6 +88,10 @@ public class PlaneBox : MonoBehaviour {
         current_plane_info = PlaneConfig.Instance.GetPlaneInfo(plane_id);
         // The object is renamed per plane so each card can be told apart by name.
         this.name = "PlaneBox" + plane_id;
+        // The buttons get the handler once, here, so one tap runs it once however often the card
+        // is refreshed.
+        EventDelegate.Add(unlock_btn.GetComponent<UIButton>().onClick, ButtonMessage);
+        EventDelegate.Add(equip_btn.GetComponent<UIButton>().onClick, ButtonMessage);
         Refresh();
     }
 
@@ -136,9 +140,6 @@ public class PlaneBox : MonoBehaviour {
                     weapon_box.GetComponent<UISprite>().spriteName = "daodankuang_normal";
                     missile_state = current_plane_info.equipment_list[i].type.ToUpper() + ":" + mi.name + " x" + UserData.Instance.getUserMissileNum(current_plane_info.equipment_list[i].id);
                     equip_btn.transform.localScale = Vector3.one;
-                    // Each Refresh adds ButtonMessage to onClick again, so after several refreshes
-                    // one click can run the handler more than once.
-                    EventDelegate.Add(equip_btn.GetComponent<UIButton>().onClick, ButtonMessage);
                     UserPlaneInfo upi = UserData.Instance.getUserPlane(current_plane_id);
                     if (upi != null)
                     {
@@ -187,7 +188,6 @@ public class PlaneBox : MonoBehaviour {
          if (p != null)
          {
              unlock_btn.transform.FindChild("Label").GetComponent<UILabel>().text = p.price.ToString();
-             EventDelegate.Add(unlock_btn.GetComponent<UIButton>().onClick, ButtonMessage);
          }
          else
          {

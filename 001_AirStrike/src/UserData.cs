@@ -870,13 +870,17 @@ public class UserData{
 			{
 				user_plane_info_list[i].status = UserPlaneStatus.Equipped;
 				setSelectedPlaneId(plane_id);//同时选中
-				Game.Instance.EventMgr.SendEvent(new AirStrike.OnEquipEvent(plane_id,UserPlaneStatus.Equipped));
 			}
 			else
 			{
 				user_plane_info_list[i].status = UserPlaneStatus.UnEquipped;
 			}
 			
+		}
+		// Sent once every plane's status is set, so listeners see the others unequipped too.
+		if(getUserPlane(plane_id) != null)
+		{
+			Game.Instance.EventMgr.SendEvent(new AirStrike.OnEquipEvent(plane_id,UserPlaneStatus.Equipped));
 		}
 	}
 	
