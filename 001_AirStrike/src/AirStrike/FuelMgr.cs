@@ -74,6 +74,10 @@ namespace AirStrike
 					
 					GameData.Instance.WriteUserData();
 				}
+			}else if (isAutoGenerateFuel && UserData.Instance.getUserFuel() >= UserData.Instance.getMaxFuel()){
+				// A tank filled another way, as by a fill-up, stops the refill too, so the next
+				// spend restarts the timer.
+				isAutoGenerateFuel = false;
 			}else if (UserData.Instance.last_start_auto_generate_fuel_time == 0 && isAutoGenerateFuel){
 				UserData.Instance.last_start_auto_generate_fuel_time = FXUtils.GetTimeStampUtcNow();
 			}
