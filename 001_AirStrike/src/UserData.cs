@@ -700,8 +700,8 @@ public class UserData{
 	}
 	
 	/// <summary>
-	/// Returns whether the tank was below max. No fuel event is sent here, so listeners must
-	/// refresh on their own.
+	/// Returns whether the tank was below max. The fuel event tells listeners, such as the fuel
+	/// gauge, the new amount.
 	/// </summary>
 	public bool fillUpTankMax()
 	{//立刻充满油箱
@@ -712,7 +712,7 @@ public class UserData{
 		}else{
 			result = false;
 		}
-		fuel = max_fuel;
+		setUserFuel(max_fuel);
 		return result;
 	}
 	
