@@ -285,6 +285,9 @@ public class GameHud : MonoBehaviour
     {
         HideCrashPanel();
         InitFIghterAndCamera();
+        // The new plane starts with full HP, so the HP label shows it again.
+        BattleData.Instance.getCurrentBattleInfo(BattleType.Skirmish).hp = current_show_plane_info.defense;
+        RefreshKillScoreHP();
     }
 
     private void Pause()

@@ -17,6 +17,7 @@ public class PlayerDead : FlightOnDead {
 		
 		if(killer) {
 			Killer = killer.name;
+			KillerType = killer.tag;
 			KillerLOD = "";
 		}
 		Player = this.gameObject.name;
