@@ -89,7 +89,8 @@ public class GameManager
 				current_state.Enter(current_stateparam);//进入下一个状态
 			}else{
 				// A null target with DestroyUI means go back: its Exit has already popped this
-				// state, so this recursion re-enters the one below.
+				// state, so it is not exited again and this recursion re-enters the one below.
+				current_state = null;
 				Instance.SwitchTo(null,null,EnterExitState.BackUI);
 			}
 			break;

@@ -11,6 +11,7 @@ public class ScreenFlowTests : GameTest
         StartGame(ui =>
         {
             ui.gameHangarPrefab = ScreenPrefab("GameHangar");
+            ui.gameSelectPlanePrefab = ScreenPrefab("GameSelectPlane");
             ui.gameLevelPrefab = ScreenPrefab("GameLevel");
             ui.gameResultPrefab = ScreenPrefab("GameResult");
             ui.sideBarPanelPrefab = side_bars;
@@ -65,6 +66,20 @@ public class ScreenFlowTests : GameTest
 
         Assert.Equal(State.Menu, GameManager.current_state.state);
         Assert.Equal(new[] { "GameMenu(Clone)" }, Screens());
+    }
+
+    [Fact]
+    public void DestroyUiWithoutANewStateGoesBackOneScreen()
+    {
+        StartWithScreens();
+        GameManager.Instance.SwitchTo(new SelectPlaneState(EnterExitState.CloseUI), new StateParam(-10f, Top()), EnterExitState.CloseUI);
+        GameManager.Instance.SwitchTo(new HangarState(EnterExitState.CloseUI), new HangarStateParam(0, Top()), EnterExitState.CloseUI);
+
+        GameManager.Instance.SwitchTo(null, null, EnterExitState.DestroyUI);
+
+        Assert.Equal(State.SelectPlane, GameManager.current_state.state);
+        Assert.Equal(new[] { State.SelectPlane, State.Menu }, States());
+        Assert.Equal(new[] { "GameSelectPlane(Clone)" }, Screens());
     }
 
     [Fact]
