@@ -288,6 +288,7 @@ public class GameHud : MonoBehaviour
         // The new plane starts with full HP, so the HP label shows it again.
         BattleData.Instance.getCurrentBattleInfo(BattleType.Skirmish).hp = current_show_plane_info.defense;
         RefreshKillScoreHP();
+        RefreshControlButton();
     }
 
     private void Pause()
@@ -752,6 +753,7 @@ public class GameHud : MonoBehaviour
     {
         selected_weapon_type = ((OnSelectWeaponEvent)e).selected_weapon_type;
         selected_weapon_id = ((OnSelectWeaponEvent)e).selected_weapon_id;
+        RefreshWeaponBox();
 
         // Bullets count as always available. Missiles need a stock above 0, otherwise the
         // out-of-missiles warning is shown.
@@ -765,7 +767,6 @@ public class GameHud : MonoBehaviour
             warning.GetComponent<UILabel>().text = Localization.Get("GameHud.Warning");
             warning.GetComponent<TweenAlpha>().enabled = true;
         }
-        RefreshWeaponBox();
     }
 
     private void OnChangeMissile(AirStrike.Event e)

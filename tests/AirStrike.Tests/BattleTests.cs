@@ -83,6 +83,7 @@ public class BattleTests : GameTest
         countdown.countDownTime = 3;
         EventDelegate.Add(countdown.onFinished, hud.onCountDownFinished);
         hud.crash_weapon_grid = Grid(hud.crash_panel, "CrashWeaponGrid");
+        Button(hud.crash_panel, "Continue", tap);
         hud.pause_panel = Child(cam, "PausePanel");
         hud.pause_weapon_grid = Grid(hud.pause_panel, "PauseWeaponGrid");
         Button(hud.pause_panel, "PauseContinue", tap);
@@ -213,6 +214,18 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void ChoosingAnEmptiedMissileWarns()
+    {
+        GameHud hud = StartBattle(1);
+        UserData.Instance.subUserMissile(1, 4);
+        Tap(hud.weapon_box, "Bullet_1");
+
+        Tap(hud.weapon_box, "Missile_1");
+
+        Assert.Equal(("No missiles left", true), (Shown(hud.warning), hud.warning.GetComponent<TweenAlpha>().enabled));
+    }
+
+    [Fact]
     public void EmptiedRackReloadsShowingTheRemainingPercentAndRefusesFireMeanwhile()
     {
         GameHud hud = StartBattle(1);
@@ -315,6 +328,24 @@ public class BattleTests : GameTest
         Host.Frame(1);
         Assert.Equal((false, true, false), (hud.crash_panel.activeSelf, first == null, hud.fighter == null));
         Assert.Equal(("Fighter1User0", "60"), (hud.fighter.name, Text(hud.hp, "Label")));
+    }
+
+    [Fact]
+    public void ARespawnedPlanesControlButtonsShowItsSettings()
+    {
+        UserData.Instance.setSimpleControl(true);
+        GameHud hud = StartBattle(1);
+        Tap(hud.gameObject, "SimpleControl");
+        Tap(hud.gameObject, "Gyroscope");
+
+        Down(hud, 9, 1);
+        hud.fighter.GetComponent<DamageManager>().ApplyDamage(999, null);
+        Host.Frame(1);
+        Tap(hud.crash_panel, "Continue");
+
+        PlayerController pc = hud.fighter.GetComponent<PlayerController>();
+        Assert.Equal((true, false), (pc.SimpleControl, pc.Acceleration));
+        Assert.Equal(("other_light", "other_normal"), (hud.simple_control.GetComponent<UIButton>().normalSprite, hud.gyroscope.GetComponent<UIButton>().normalSprite));
     }
 
     [Fact]
