@@ -175,6 +175,10 @@ public class IAPEventHandler
                 }
             }
             GameData.Instance.WriteUserData();
+            if (obj != null)
+            {
+                obj.SendMessage("Refresh", SendMessageOptions.DontRequireReceiver);
+            }
         }
         Debug.Log("onMarketPurchase:" + pvi.Description + "|" + pvi.ItemId + "|" + pvi.Name + "|" + pvi.PurchaseType);
     }

@@ -165,6 +165,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As above, without an argument. A missing receiver is no error here, whatever
+        /// the options say.</summary>
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null);
+        }
+
         public static GameObject FindGameObjectWithTag(string tag)
         {
             GameObject[] found = FindGameObjectsWithTag(tag);
@@ -183,5 +190,11 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
     }
 }

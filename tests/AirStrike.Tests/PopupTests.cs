@@ -285,6 +285,20 @@ public class PopupTests : GameTest
     }
 
     [Fact]
+    public void PaidMoneyBuyShowsTheNewStockInTheRow()
+    {
+        StartGame();
+        UserData.Instance.addUserPlane(1);
+        GameObject popup = OpenPopup("NoMissilePanel");
+        SoomlaStore.MarketPays = true;
+
+        Tap(popup, "MoneyBuy");
+
+        Assert.Equal("[34]", Text(popup, "Total"));
+        Assert.Equal(34, Saved().getUserMissileNum(1));
+    }
+
+    [Fact]
     public void ALockedPlanesRowsHideTheBuyButtons()
     {
         StartGame();

@@ -65,6 +65,19 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void APaidSpecialOfferRedrawsTheShop()
+    {
+        GameObject shop = Open();
+        SoomlaStore.MarketPays = true;
+
+        Tap(shop, "Buy12");
+
+        Assert.False(Find(shop, "ShopBox12").activeSelf);
+        Assert.True(Find(shop, "ShopBox10").activeSelf);
+        Assert.Equal(5, Find(shop, "Grid").GetComponent<UIGrid>().maxPerLine);
+    }
+
+    [Fact]
     public void BuyPaysOnTheMarketAndBackReturnsToTheMenu()
     {
         GameObject shop = Open();
