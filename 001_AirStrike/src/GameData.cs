@@ -127,13 +127,13 @@ public class GameData
         FileInfo dat_info = new FileInfo(dat_path);
         FileInfo xml_info = new FileInfo(xml_path);
 
-        // The .dat is read only when no .xml exists, and the .xml only when no .dat exists. Any
-        // other combination goes through CreateUserData.
+        // The .dat is read whenever it exists, and the .xml only when no .dat exists. With
+        // neither, CreateUserData makes a new one.
         if(!dat_info.Exists && xml_info.Exists)
         {
             fs = new FileStream(xml_path, FileMode.Open , FileAccess.Read);
         }
-        else if(dat_info.Exists && !xml_info.Exists)
+        else if(dat_info.Exists)
         {
             fs = new FileStream(dat_path, FileMode.Open , FileAccess.Read);
         }
@@ -162,9 +162,9 @@ public class GameData
         {
             UnityEngine.Debug.Log("exception:"+e.Message);  
  
-            // A .dat that fails to parse is deleted and replaced with default user data, so the
-            // stored values are lost.
-            File.Delete(dat_path);
+            // The file that fails to parse is deleted and replaced with default user data, so
+            // the stored values are lost.
+            File.Delete(dat_info.Exists ? dat_path : xml_path);
             CreateUserData();
         }
         sr.Close();

@@ -164,6 +164,9 @@ public class GameResult : MonoBehaviour
         // The payout runs after the bars are built, and a failed payout is only logged.
         bool result = BattleData.Instance.payoutResult(res_list);
         if (!result) Debug.Log("Payout failed,nickname_id 0 not found");
+        // The battle ends here: it goes into the history, and the battle data is saved.
+        BattleData.Instance.pushCurrentToHistory();
+        GameData.Instance.WriteBetData();
         
     }
    

@@ -349,7 +349,7 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void LastEnemyDownShowsTheWinResultAfterTheDelay()
+    public void LastEnemyDownShowsTheWinResultAfterTheDelayAndKeepsTheBattle()
     {
         GameHud hud = StartBattle(1);
 
@@ -360,6 +360,9 @@ public class BattleTests : GameTest
         Host.Frame();
 
         Assert.Equal((State.Result, true), (GameManager.current_state.state, Find(Top(), "Win").activeSelf));
+        GameData.Instance.ReadBattleData();
+        BattleInfo kept = Assert.Single(BattleData.Instance.battle_history_list);
+        Assert.Equal((1, 10, 0), (kept.plane_id, kept.kills, kept.enemy_survival));
     }
 
     [Fact]

@@ -66,13 +66,29 @@ public class GameDataTests : GameTest
         Assert.True(Assert.Single(user.user_achievement_list).isUnlocked);
     }
 
-    [Fact]
-    public void ADamagedProfileIsReplacedByANewOne()
+    [Theory]
+    [InlineData("UserData.dat")]
+    [InlineData("UserData.xml")]
+    public void ADamagedProfileIsReplacedByANewOne(string file)
     {
-        File.WriteAllText(Dat, "not a saved profile");
+        File.WriteAllText(Path.Combine(data_path, file), "<UserData><user_coin>77");
 
         Assert.Equal(16000, Relaunch().getUserCoin());
         Assert.Contains("<UserData", FXUtils.Decrypt(File.ReadAllText(Dat)));
+        Assert.False(File.Exists(Xml));
+    }
+
+    [Fact]
+    public void ADatBesideALeftoverXmlIsTheProfileRead()
+    {
+        File.WriteAllText(Xml, "<UserData />");
+        UserData.Instance.AddCoin(777);
+        UserData.Instance.setPilotName("OldPilot");
+        GameData.Instance.WriteUserData();
+
+        UserData user = Relaunch();
+
+        Assert.Equal((777, "OldPilot"), (user.getUserCoin(), user.getPilotName()));
     }
 
     [Fact]
