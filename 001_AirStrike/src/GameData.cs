@@ -146,6 +146,8 @@ public class GameData
         
         StreamReader sr = new StreamReader(fs);
         string userdata = sr.ReadToEnd() ; 
+        sr.Close();
+        fs.Close();          
         try
         {
                 // The .xml is plain text. The .dat has to be decrypted first.
@@ -167,8 +169,6 @@ public class GameData
             File.Delete(dat_info.Exists ? dat_path : xml_path);
             CreateUserData();
         }
-        sr.Close();
-        fs.Close();          
     }
 
     /// <summary>

@@ -329,9 +329,8 @@ public class GameHud : MonoBehaviour
         fighter = NGUITools.AddChild(null, fighters.GetComponent<Fighters>().getFighter(current_show_plane_id - 1));
         fighter.name = "Fighter" + current_show_plane_id + "User" + 0;
         fighter.transform.localPosition = spawner_friend.transform.localPosition;
-        // The fighter starts at the friendly spawner, facing toward the enemy spawner's local
-        // position.
-        fighter.transform.localRotation = Quaternion.LookRotation(spawner_enemy.transform.localPosition);
+        // The fighter starts at the friendly spawner, facing toward the enemy spawner.
+        fighter.transform.localRotation = Quaternion.LookRotation(spawner_enemy.transform.localPosition - spawner_friend.transform.localPosition);
         // The player's plane starts with HP equal to the plane's defense. This matches the initial
         // bi.hp.
         fighter.GetComponent<DamageManager>().HP = current_show_plane_info.defense;

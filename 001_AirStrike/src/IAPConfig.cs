@@ -9,7 +9,7 @@ public class IAPConfig
 
     /// <summary>
     /// Entries are keyed by ItemPriceId, so a duplicate id makes Add throw. Money and USD are
-    /// parsed with the current culture's number format.
+    /// parsed with a point for the decimals, whatever the device's language.
     /// </summary>
     public bool Load()
     {
@@ -33,10 +33,10 @@ public class IAPConfig
             ii.name = node.Attributes["Name"].Value.ToString();
             ii.desc = node.Attributes["Desc"].Value.ToString();
             ii.gold = int.Parse(node.Attributes["Gold"].Value);
-            ii.money = float.Parse(node.Attributes["Money"].Value);
+            ii.money = float.Parse(node.Attributes["Money"].Value, System.Globalization.CultureInfo.InvariantCulture);
             ii.gold_unit = node.Attributes["GoldUnit"].Value.ToString();
             ii.money_unit = node.Attributes["MoneyUnit"].Value.ToString();
-            ii.usd = float.Parse(node.Attributes["USD"].Value);
+            ii.usd = float.Parse(node.Attributes["USD"].Value, System.Globalization.CultureInfo.InvariantCulture);
             ii.consumable = int.Parse(node.Attributes["Consumable"].Value);
             ii.product_id = node.Attributes["ProductId"].Value.ToString();
 

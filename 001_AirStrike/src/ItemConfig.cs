@@ -41,7 +41,7 @@ public class ItemConfig
             ii.desc = node.Attributes["Desc"].Value.ToString();
             ii.type = int.Parse(node.Attributes["Type"].Value);
             ii.repeatable = int.Parse(node.Attributes["Repeatable"].Value);
-            ii.ratio = float.Parse(node.Attributes["Ratio"].Value);
+            ii.ratio = float.Parse(node.Attributes["Ratio"].Value, System.Globalization.CultureInfo.InvariantCulture);
             ii.max = int.Parse(node.Attributes["Max"].Value);
             ii.min = int.Parse(node.Attributes["Min"].Value);
             ii.useflag = (UseFlag)(int.Parse(node.Attributes["UseFlag"].Value));

@@ -54,7 +54,7 @@ public class ItemPriceConfig
             {
                 XmlNode node_inner = node.ChildNodes.Item(j);
                 Price pn = new Price();
-                pn.price = float.Parse(node_inner.Attributes["Price"].Value);
+                pn.price = float.Parse(node_inner.Attributes["Price"].Value, System.Globalization.CultureInfo.InvariantCulture);
                 pn.price_unit = node_inner.Attributes["Unit"].Value.ToString();
                 pn.num = int.Parse(node_inner.Attributes["Num"].Value);
 

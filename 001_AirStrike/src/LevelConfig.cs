@@ -53,7 +53,7 @@ public class LevelConfig
                 _li.locked_info = new LockedInfo();
                 XmlNode subn = n.ChildNodes.Item(0);
                 _li.locked_info.cash = int.Parse(subn.Attributes["Cash"].Value);
-                _li.locked_info.money = float.Parse(subn.Attributes["Money"].Value);
+                _li.locked_info.money = float.Parse(subn.Attributes["Money"].Value, System.Globalization.CultureInfo.InvariantCulture);
                 _li.locked_info.score = int.Parse(subn.Attributes["Score"].Value);
             }
             // Hashtable.Add throws on a duplicate Id, so level ids must be unique in the file.

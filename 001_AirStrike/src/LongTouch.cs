@@ -43,7 +43,7 @@ public class LongTouch : MonoBehaviour
             // 执行onPressListeners列表中定义的脚本方法
             EventDelegate.Execute(this.onPressListeners);
         }
-        else
+        else if (!mIsPressed)
         {
             EventDelegate.Execute(this.onNotPressListeners);
         }

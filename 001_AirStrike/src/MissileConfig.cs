@@ -48,7 +48,7 @@ public class MissileConfig
             {
                 XmlNode subn = n.ChildNodes.Item(j);
                 Price pc = new Price();
-                pc.price = float.Parse(subn.Attributes["Price"].Value);
+                pc.price = float.Parse(subn.Attributes["Price"].Value, System.Globalization.CultureInfo.InvariantCulture);
                 pc.price_unit = subn.Attributes["Unit"].Value.ToString();
                 pc.num = int.Parse(subn.Attributes["Num"].Value);
                 mi.price_list.Add(pc);

@@ -49,7 +49,7 @@ public class PlanePriceConfig
             {
                 XmlNode subn = n.ChildNodes.Item(j);
                 Price pc = new Price();
-                pc.price = float.Parse(subn.Attributes["Price"].Value);
+                pc.price = float.Parse(subn.Attributes["Price"].Value, System.Globalization.CultureInfo.InvariantCulture);
                 pc.price_unit = subn.Attributes["Unit"].Value.ToString();
                 pc.num = int.Parse(subn.Attributes["Num"].Value);
                 pp.price_list.Add(pc);

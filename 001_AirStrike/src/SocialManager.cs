@@ -195,8 +195,8 @@ public class SocialManager {
             if (Authenticated)
             {
                 Social.ReportProgress(achievement_ID, 100.0f, (bool success) => {
-                    onAchievementUnlock(mAchievementId);
-                    Debug.Log("ReportProgress:" + mAchievementId + " success");
+                    onAchievementUnlock(id);
+                    Debug.Log("ReportProgress:" + id + " success");
                 });
             }
             else

@@ -429,11 +429,11 @@ public class BattleTests : GameTest
         {
             Host.Frame(0.25f);
         }
-        Assert.Equal((2, 4), (pressed, other));
+        Assert.Equal((2, 0), (pressed, other));
 
         button.SendMessage("OnPress", false);
         Host.Frame(1);
-        Assert.Equal((2, 5), (pressed, other));
+        Assert.Equal((2, 1), (pressed, other));
     }
 
     [Fact]

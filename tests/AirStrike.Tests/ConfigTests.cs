@@ -53,6 +53,14 @@ public class ConfigTests : GameTest
         Assert.Equal(20, MissileConfig.Instance.GetMissilePriceByUnit(2, "Money").num);
         Assert.Null(MissileConfig.Instance.GetMissilePriceByUnit(2, "Gold"));
         Assert.Equal(4, MissileConfig.Instance.getMissileInfoByItemPriceId(34).id);
+
+        // A device whose language writes decimals with a comma reads the same prices.
+        CultureInfo machine = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        ItemPriceConfig.Instance.Load();
+        IAPConfig.Instance.Load();
+        CultureInfo.CurrentCulture = machine;
+        Assert.Equal((0.99f, 0.99f), (ItemPriceConfig.Instance.getPriceByIdAndUnit(11, "Money").price, IAPConfig.Instance.GetIAPByItemPriceId(1).money));
     }
 
     [Fact]

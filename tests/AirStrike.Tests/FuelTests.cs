@@ -32,6 +32,17 @@ public class FuelTests : GameTest
     }
 
     [Fact]
+    public void WithNoActiveTankTheRefillWaitsAndShowsNoCountdown()
+    {
+        Refilling(1, 700);
+        UserData.Instance.DeactivateItem(GameConfig.Instance.init_fuel_tank_item_id);
+        Game.Instance.FuelMgr.Update();
+
+        Assert.Equal(1, UserData.Instance.getUserFuel());
+        Assert.Null(Game.Instance.FuelMgr.getCountDown());
+    }
+
+    [Fact]
     public void RefillStopsAtTheTankSize()
     {
         Refilling(3, 4 * 300 + 50);

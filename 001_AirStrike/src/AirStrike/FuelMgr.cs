@@ -34,6 +34,7 @@ namespace AirStrike
 			if(UserData.Instance.last_start_auto_generate_fuel_time > 0 && isAutoGenerateFuel && UserData.Instance.getUserFuel() < UserData.Instance.getMaxFuel()){
 				
 				UserItemInfo air_tanker_item = UserData.Instance.getActiveItemByType(GameConfig.Instance.fuel_tank_item_type_id);
+				if(air_tanker_item == null) return;
 				ItemInfo air_tanker_info = ItemConfig.Instance.GetItem(air_tanker_item.item_id);
 
 				elapsed_time = FXUtils.GetTimeStampUtcNow() - UserData.Instance.last_start_auto_generate_fuel_time;
@@ -103,10 +104,9 @@ namespace AirStrike
 		public string getCountDown(){
 			if(isAutoGenerateFuel){
 				UserItemInfo air_tanker_item = UserData.Instance.getActiveItemByType(GameConfig.Instance.fuel_tank_item_type_id);
-				ItemInfo air_tanker_info = ItemConfig.Instance.GetItem(air_tanker_item.item_id);
 
-				if(air_tanker_item == null || air_tanker_item.num < UserData.Instance.getMaxFuel()){
-					
+				if(air_tanker_item != null && air_tanker_item.num < UserData.Instance.getMaxFuel()){
+					ItemInfo air_tanker_info = ItemConfig.Instance.GetItem(air_tanker_item.item_id);
 					// Seconds left to the next unit, from the elapsed_time of the last check; 700
 					// elapsed with ratio 300 gives 200, shown as "03:20".
 					int elapsed_seconds = (int)(air_tanker_info.ratio - elapsed_time % (int)air_tanker_info.ratio);
