@@ -11,7 +11,7 @@ public class EnemyDead : FlightOnDead {
 	
 	public override void OnDead(GameObject killer) {
 		string Killer    = "";
-		string KillerLOD = "";
+		string DeathReason = "";
 		string KillerType    = "";
 		
 		string Player    = "";
@@ -20,7 +20,7 @@ public class EnemyDead : FlightOnDead {
 		if(killer) {
 			Killer = killer.name;
 			KillerType = killer.tag;
-			KillerLOD = "";
+			DeathReason = "";
 		}
 		Player = this.gameObject.name;
         if(gameObject)
@@ -32,7 +32,7 @@ public class EnemyDead : FlightOnDead {
         {
             BattleData.Instance.InsertNickname(index, PlayerType);
         }
-		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Player,KillerType,PlayerType,KillerLOD));
+		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Player,KillerType,PlayerType,DeathReason));
 
 		base.OnDead(killer); 
 	}

@@ -260,7 +260,7 @@ public class GameData
     /// <summary>
     /// Writes the BattleData file.
     /// </summary>
-    public void WriteBetData()
+    public void WriteBattleData()
     {
         WriteData<BattleData>("BattleData" ,BattleData.Instance);
     }

@@ -116,7 +116,7 @@ public class GameHud : MonoBehaviour
         }
 
         InitTerrainAndSkybox();
-        InitFIghterAndCamera();
+        InitFighterAndCamera();
 
         HideCrashPanel();
         HidePausePanel();
@@ -222,8 +222,8 @@ public class GameHud : MonoBehaviour
                 }
                 break;
             case "SwitchView":
-                GameObject mianCamera = GameObject.FindGameObjectWithTag("MainCamera");
-                mianCamera.GetComponent<FlightView>().SwitchCameras();
+                GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+                mainCamera.GetComponent<FlightView>().SwitchCameras();
                 break;
             default:
                 break;
@@ -284,7 +284,7 @@ public class GameHud : MonoBehaviour
     private void Continue()
     {
         HideCrashPanel();
-        InitFIghterAndCamera();
+        InitFighterAndCamera();
         // The new plane starts with full HP, so the HP label shows it again.
         BattleData.Instance.getCurrentBattleInfo(BattleType.Skirmish).hp = current_show_plane_info.defense;
         RefreshKillScoreHP();
@@ -319,7 +319,7 @@ public class GameHud : MonoBehaviour
         terrain.name = "Terrain";
     }
 
-    void InitFIghterAndCamera()
+    void InitFighterAndCamera()
     {
         if (fighters == null)
         {
@@ -335,8 +335,8 @@ public class GameHud : MonoBehaviour
         // bi.hp.
         fighter.GetComponent<DamageManager>().HP = current_show_plane_info.defense;
 
-        GameObject mianCamera = GameObject.FindGameObjectWithTag("MainCamera");
-        mianCamera.GetComponent<FlightView>().Target = fighter;
+        GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+        mainCamera.GetComponent<FlightView>().Target = fighter;
 
         fighter.GetComponent<PlayerController>().SimpleControl = UserData.Instance.isSimpleControl();
         fighter.GetComponent<PlayerController>().Acceleration = false;
@@ -563,17 +563,17 @@ public class GameHud : MonoBehaviour
 
     private void RefreshLeftCorner()
     {
-        PlaneInfo temp = PlaneConfig.Instance.GetPlaneInfo(current_show_plane_id);
+        PlaneInfo plane_info = PlaneConfig.Instance.GetPlaneInfo(current_show_plane_id);
         BattleInfo bi = BattleData.Instance.getCurrentBattleInfo(BattleType.Skirmish);
         // Friendly and enemy counts swap between the blue and red labels depending on the player's
         // country. Any country other than these two leaves both labels unchanged.
-        if (temp.country.Equals("US"))
+        if (plane_info.country.Equals("US"))
         {
             blue_red.transform.FindChild("Blue").GetComponent<UILabel>().text = bi.friend_survival.ToString();
             blue_red.transform.FindChild("Red").GetComponent<UILabel>().text = bi.enemy_survival.ToString();
         }
 
-        if (temp.country.Equals("RU"))
+        if (plane_info.country.Equals("RU"))
         {
             blue_red.transform.FindChild("Red").GetComponent<UILabel>().text = bi.friend_survival.ToString();
             blue_red.transform.FindChild("Blue").GetComponent<UILabel>().text = bi.enemy_survival.ToString();
@@ -594,7 +594,7 @@ public class GameHud : MonoBehaviour
                 string killer_color = string.Empty;
                 string death_color = string.Empty;
                 GameObject obj = NGUITools.AddChild(status_scrollview.transform.FindChild("Grid").gameObject, death_info_label);
-                // Each label is named with its death timestamp so MyCustomSort can order the
+                // Each label is named with its death timestamp so CompareNewestFirst can order the
                 // labels.
                 obj.name = record.death_timestampmilliseconds;
 
@@ -633,7 +633,7 @@ public class GameHud : MonoBehaviour
             }
         }
         status_scrollview.transform.FindChild("Grid").GetComponent<UIGrid>().sorting = UIGrid.Sorting.Custom;
-        status_scrollview.transform.FindChild("Grid").GetComponent<UIGrid>().onCustomSort = MyCustomSort;
+        status_scrollview.transform.FindChild("Grid").GetComponent<UIGrid>().onCustomSort = CompareNewestFirst;
         status_scrollview.transform.FindChild("Grid").GetComponent<UIGrid>().Reposition();
     }
 
@@ -643,7 +643,7 @@ public class GameHud : MonoBehaviour
     /// This compares the names in reverse ordinal-culture order, so when timestamps have the same
     /// length the newest entry comes first.
     /// </summary>
-    public static int MyCustomSort(Transform a, Transform b)
+    public static int CompareNewestFirst(Transform a, Transform b)
     {
         string a_name = a.name;
         string b_name = b.name;
@@ -701,7 +701,7 @@ public class GameHud : MonoBehaviour
         }
 
         // The kill is credited only when the killer's name matches the player's current fighter,
-        // which InitFIghterAndCamera names "Fighter<planeId>User0".
+        // which InitFighterAndCamera names "Fighter<planeId>User0".
         if (fighter != null && ev.killer_name.Equals(fighter.name))//击杀+1
         {
             BattleData.Instance.getCurrentBattleInfo(BattleType.Skirmish).kills++;
@@ -803,7 +803,7 @@ public class GameHud : MonoBehaviour
 
     #endregion
 
-    #region refresh in both pauese and crash
+    #region refresh in both pause and crash
     private void RefreshWeapon()
     {
         // If both panels are active, the pause grid wins. If neither is active, the grid chosen

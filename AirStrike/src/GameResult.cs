@@ -166,7 +166,7 @@ public class GameResult : MonoBehaviour
         if (!result) Debug.Log("Payout failed,nickname_id 0 not found");
         // The battle ends here: it goes into the history, and the battle data is saved.
         BattleData.Instance.pushCurrentToHistory();
-        GameData.Instance.WriteBetData();
+        GameData.Instance.WriteBattleData();
         
     }
    

@@ -189,10 +189,10 @@ public class HudWeaponBar : MonoBehaviour {
         if (_event.op_state == OPState.ACTIVATE && em.name.Equals(_event.weapon_name) && plane_id == UserData.Instance.getSelectedPlaneId())
         {
             int total_num = UserData.Instance.getUserMissileNum(em.id);
-            Equipment e1 = PlaneConfig.Instance.getEquipmentByIdAndType(UserData.Instance.getSelectedPlaneId(), em.id,em.type);
+            Equipment plane_equipment = PlaneConfig.Instance.getEquipmentByIdAndType(UserData.Instance.getSelectedPlaneId(), em.id,em.type);
             // A reload refills to the plane's slot capacity, limited by the user's stock, matching
             // the cap applied in Init.
-            em.num = total_num < e1.num ? total_num : e1.num;
+            em.num = total_num < plane_equipment.num ? total_num : plane_equipment.num;
             Refresh();
         }
     }

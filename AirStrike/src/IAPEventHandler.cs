@@ -57,8 +57,8 @@ public class IAPEventHandler
                     if (UserData.Instance.getUserItemInfoByItemId(item_price_id) == null)
                     {
                         List<PlaneInfo> planes = new List<PlaneInfo>();
-                        Hashtable plane_cost = PlaneConfig.Instance.GetPlanes();
-                        foreach (DictionaryEntry entry in plane_cost)
+                        Hashtable all_planes = PlaneConfig.Instance.GetPlanes();
+                        foreach (DictionaryEntry entry in all_planes)
                         {
                             PlaneInfo plane = (PlaneInfo)entry.Value;
                             if (UserData.Instance.getUserPlane(plane.id) == null)
@@ -82,8 +82,8 @@ public class IAPEventHandler
                 }
                 case 10:
                 {
-                    Hashtable level_cost = LevelConfig.Instance.GetLevels();
-                    foreach (DictionaryEntry entry in level_cost)
+                    Hashtable all_levels = LevelConfig.Instance.GetLevels();
+                    foreach (DictionaryEntry entry in all_levels)
                     {
                         LevelInfo level = (LevelInfo)entry.Value;
                         if (level.locked == 1)
@@ -127,8 +127,8 @@ public class IAPEventHandler
                 }
                 case 20:
                 {
-                    Hashtable plane_cost = PlaneConfig.Instance.GetPlanes();
-                    foreach (DictionaryEntry entry in plane_cost)
+                    Hashtable all_planes = PlaneConfig.Instance.GetPlanes();
+                    foreach (DictionaryEntry entry in all_planes)
                     {
                         PlaneInfo plane = (PlaneInfo)entry.Value;
                         if (UserData.Instance.getUserPlane(plane.id) == null)

@@ -76,8 +76,8 @@ public class NicknameConfig
         }
 
         // Shuffles a random 10 to 99 times; num above nicknames_num runs past the list and throws.
-        int cishu = UnityEngine.Random.Range(10, 100);
-        for (int i = 0; i < cishu; i++)
+        int shuffle_times = UnityEngine.Random.Range(10, 100);
+        for (int i = 0; i < shuffle_times; i++)
         {
             FXUtils.Shuffle(random_list);
         }
@@ -109,8 +109,8 @@ public class NicknameConfig
             }
         }
 
-        int cishu = UnityEngine.Random.Range(10, 100);
-        for (int i = 0; i < cishu; i++)
+        int shuffle_times = UnityEngine.Random.Range(10, 100);
+        for (int i = 0; i < shuffle_times; i++)
         {
             FXUtils.Shuffle(random_list);
         }
@@ -129,16 +129,16 @@ public class NicknameConfig
     /// </summary>
     public string HashtableKeyToString(Hashtable ht, string separator)
     {
-        string[] ZAZA = new string[ht.Count];
+        string[] keys = new string[ht.Count];
 
         int i = 0;
         foreach (DictionaryEntry de in ht)
         {
-            ZAZA[i] = de.Key.ToString();
+            keys[i] = de.Key.ToString();
             i++;
         }
 
-        return string.Join(separator, ZAZA);
+        return string.Join(separator, keys);
     }
 
     /// <summary>
@@ -147,15 +147,15 @@ public class NicknameConfig
     /// </summary>
     public List<int> StringToList(string input, string separator)
     {
-        List<int> zaza = new List<int>();
+        List<int> ids = new List<int>();
 
         if (!string.IsNullOrEmpty(input) && input.Contains(separator))
         {
-            string[] temp = input.Split(separator.ToCharArray());
+            string[] id_strings = input.Split(separator.ToCharArray());
 
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < id_strings.Length; i++)
             {
-                zaza.Add(int.Parse(temp[i]));
+                ids.Add(int.Parse(id_strings[i]));
             }
         }
         else if (input == null || input.Length == 0)
@@ -165,23 +165,23 @@ public class NicknameConfig
         else
         {
             // Input without the separator is read as a single id.
-            zaza.Add(int.Parse(input));
+            ids.Add(int.Parse(input));
         }
 
-        return zaza;
+        return ids;
     }
 
     public string ListToString(List<int> list, string separator)
     {
-        string[] zaza = new string[list.Count];
+        string[] ids = new string[list.Count];
 
         int i = 0;
         foreach (int id in list)
         {
-            zaza[i] = id.ToString();
+            ids[i] = id.ToString();
             i++;
         }
 
-        return string.Join(separator, zaza);
+        return string.Join(separator, ids);
     }
 }

@@ -9,7 +9,7 @@ public class PlayerDead : FlightOnDead {
 	
 	public override void OnDead(GameObject killer) {
 		string Killer    = "";
-		string KillerLOD = "";
+		string DeathReason = "";
 		string KillerType    = "";
 		
 		string Player    = "";
@@ -18,14 +18,14 @@ public class PlayerDead : FlightOnDead {
 		if(killer) {
 			Killer = killer.name;
 			KillerType = killer.tag;
-			KillerLOD = "";
+			DeathReason = "";
 		}
 		Player = this.gameObject.name;
         if (gameObject)
         {
             PlayerType = gameObject.tag;
         }
-		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Player,KillerType,PlayerType,KillerLOD));
+		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Player,KillerType,PlayerType,DeathReason));
 
 		base.OnDead(killer); 
 		

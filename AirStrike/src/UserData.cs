@@ -191,8 +191,8 @@ public class UserData{
 		//立刻激活
 		ActivateItem(item_id);
 		
-		ItemInfo item_info1 = ItemConfig.Instance.GetItem(new_item.item_id);
-		if(item_info1.repeatable == 0)
+		ItemInfo new_item_info = ItemConfig.Instance.GetItem(new_item.item_id);
+		if(new_item_info.repeatable == 0)
 		{
 			Game.Instance.EventMgr.SendEvent(new AirStrike.OnChangeItemEvent(item_id, AirStrike.OPState.ACTIVATE));
 		}
@@ -203,14 +203,14 @@ public class UserData{
 		
 		// A newly gained fuel tank sets the cap first and then fills fuel to that cap. evt2 is
 		// built but never sent, and setUserFuel sends its own NONE event.
-		if(item_info1.type == GameConfig.Instance.fuel_tank_item_type_id)
+		if(new_item_info.type == GameConfig.Instance.fuel_tank_item_type_id)
 		{
 			AirStrike.OnChangeFuelTankEvent evt = new AirStrike.OnChangeFuelTankEvent();
 			Game.Instance.EventMgr.SendEvent(evt);
-			setMaxFuel(item_info1.max);
+			setMaxFuel(new_item_info.max);
 			AirStrike.OnChangeFuelEvent evt2 = new AirStrike.OnChangeFuelEvent();
 			evt2.op_state = AirStrike.OPState.ADD;
-			setUserFuel(item_info1.max);
+			setUserFuel(new_item_info.max);
 		}
 
 		//特殊 金币，钻石
@@ -719,15 +719,14 @@ public class UserData{
 	///////////////////////飞机//////////////////////////
 	public void addUserPlane(int plane_id)
 	{
-		// True means not found. The name is the reverse of its meaning.
-		bool is_exist = true;
+		bool is_new = true;
 		for(int i=0;i<user_plane_info_list.Count;i++)
 		{
 			if(user_plane_info_list[i].plane_id == plane_id)
 			{
 				user_plane_info_list[i].status = UserPlaneStatus.Equipped;
 				setSelectedPlaneId(plane_id);//同时选中
-				is_exist = false;
+				is_new = false;
 			}
 			else
 			{
@@ -736,7 +735,7 @@ public class UserData{
 			
 		}
 		
-		if(is_exist)
+		if(is_new)
 		{//不存在则新增
 			UserPlaneInfo new_plane_info = new UserPlaneInfo();
 			new_plane_info.plane_id = plane_id;

@@ -98,7 +98,7 @@ public class GameDataTests : GameTest
         Assert.True(File.Exists(Path.Combine(data_path, "BattleData.dat")));
         BattleData.Instance.getCurrentBattleInfo().kills = 7;
         BattleData.Instance.pushCurrentToHistory();
-        GameData.Instance.WriteBetData();
+        GameData.Instance.WriteBattleData();
 
         Relaunch();
         Assert.Equal(7, Assert.Single(BattleData.Instance.battle_history_list).kills);

@@ -87,9 +87,9 @@ namespace AirStrike
 
 
 		public void onChangeFuel(Event e){
-			OnChangeFuelEvent cff_e = ((OnChangeFuelEvent) e);
+			OnChangeFuelEvent change_fuel_event = ((OnChangeFuelEvent) e);
 
-			if(cff_e.op_state == OPState.SUBTRACT){
+			if(change_fuel_event.op_state == OPState.SUBTRACT){
 				// Restarts the timer only when refill had stopped, so spending fuel mid-refill
 				// keeps the current progress.
 				if( !isAutoGenerateFuel && UserData.Instance.getUserFuel() < UserData.Instance.getMaxFuel()){	
@@ -109,10 +109,10 @@ namespace AirStrike
 					ItemInfo air_tanker_info = ItemConfig.Instance.GetItem(air_tanker_item.item_id);
 					// Seconds left to the next unit, from the elapsed_time of the last check; 700
 					// elapsed with ratio 300 gives 200, shown as "03:20".
-					int elapsed_seconds = (int)(air_tanker_info.ratio - elapsed_time % (int)air_tanker_info.ratio);
-					if(elapsed_seconds%30 == 0){ GameData.Instance.WriteUserData();}
+					int remaining_seconds = (int)(air_tanker_info.ratio - elapsed_time % (int)air_tanker_info.ratio);
+					if(remaining_seconds%30 == 0){ GameData.Instance.WriteUserData();}
 					
-					TimeSpan interval = TimeSpan.FromSeconds(elapsed_seconds);
+					TimeSpan interval = TimeSpan.FromSeconds(remaining_seconds);
 					
 					return string.Format("{0:D2}:{1:D2}", interval.Minutes, interval.Seconds); 
 				}
