@@ -101,7 +101,7 @@ public class GamePopup : MonoBehaviour
                 // charged.
                 if (UserData.Instance.getUserFuel() < UserData.Instance.getMaxFuel())
                 {
-                    Price price = ItemPriceConfig.Instance.getPriceByIdAndUnit(11, "Coin");
+                    Price price = ItemPriceConfig.Instance.getPriceByIdAndUnit(GameConfig.fill_up_itemprice_id, "Coin");
                     // SubtractCoin returns a negative value when coins are short, and the tank is
                     // filled only on a non-negative result.
                     result = UserData.Instance.SubtractCoin((int)price.price);
@@ -128,8 +128,8 @@ public class GamePopup : MonoBehaviour
                 break;
                 
             case "MoneyFuel":
-                IAPManager.Instance.Purchase(11, gameObject);
-                Debug.Log("itemprice_id:" + 11);
+                IAPManager.Instance.Purchase(GameConfig.fill_up_itemprice_id, gameObject);
+                Debug.Log("itemprice_id:" + GameConfig.fill_up_itemprice_id);
                 break;
             case "CashUnlock":
                 int selected_level_id = UserData.Instance.getSelectedLevel();
@@ -170,12 +170,12 @@ public class GamePopup : MonoBehaviour
                 switch (unlocked_level_id)
                 {
                     case 3:
-                        IAPManager.Instance.Purchase(13, gameObject);
-                        Debug.Log("itemprice_id:" + 13);
+                        IAPManager.Instance.Purchase(GameConfig.unlock_map_3, gameObject);
+                        Debug.Log("itemprice_id:" + GameConfig.unlock_map_3);
                         break;
                     case 4:
-                        IAPManager.Instance.Purchase(14, gameObject);
-                        Debug.Log("itemprice_id:" + 14);
+                        IAPManager.Instance.Purchase(GameConfig.unlock_map_4, gameObject);
+                        Debug.Log("itemprice_id:" + GameConfig.unlock_map_4);
                         break;
                     default:
                         Debug.Log("locked_level_id:" + unlocked_level_id);
@@ -290,13 +290,13 @@ public class GamePopup : MonoBehaviour
 
     }
     /// <summary>
-    /// Fuel costs are read from item price 11 in both coin and money units.
+    /// Fuel costs are read from the fill-up item price in both coin and money units.
     /// </summary>
     private void RefreshNoFuelPanel()
     {
-        Price price_coin = ItemPriceConfig.Instance.getPriceByIdAndUnit(11, "Coin");
+        Price price_coin = ItemPriceConfig.Instance.getPriceByIdAndUnit(GameConfig.fill_up_itemprice_id, "Coin");
         cashfuel_btn.transform.FindChild("Cash").GetComponent<UILabel>().text = price_coin.price.ToString();
-        Price price_money = ItemPriceConfig.Instance.getPriceByIdAndUnit(11, "Money");
+        Price price_money = ItemPriceConfig.Instance.getPriceByIdAndUnit(GameConfig.fill_up_itemprice_id, "Money");
         moneyfuel_btn.transform.FindChild("Money").GetComponent<UILabel>().text = "$" + price_money.price + " " + Localization.Get("GamePopup.Buy");
 
         RefreshFuelTimer();

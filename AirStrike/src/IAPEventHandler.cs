@@ -47,12 +47,12 @@ public class IAPEventHandler
             }
             switch (item_price_id) 
             {
-                case 11:
+                case GameConfig.fill_up_itemprice_id:
                 {
                     UserData.Instance.fillUpTankMax();
                     break;
                 }
-                case 12:
+                case GameConfig.cash_15000_and_random_fighter_itemprice_id:
                 {
                     if (UserData.Instance.getUserItemInfoByItemId(item_price_id) == null)
                     {
@@ -80,7 +80,7 @@ public class IAPEventHandler
                     }
                     break;
                 }
-                case 10:
+                case GameConfig.unlock_all_maps_itemprice_id:
                 {
                     Hashtable all_levels = LevelConfig.Instance.GetLevels();
                     foreach (DictionaryEntry entry in all_levels)
@@ -103,7 +103,7 @@ public class IAPEventHandler
                     }
                     break;
                 }
-                case 13:
+                case GameConfig.unlock_map_3:
                 {
                     UserData.Instance.unlockUserLevel(3);
                     if (!UserData.Instance.isUserAchievementUnlocked(5))
@@ -114,7 +114,7 @@ public class IAPEventHandler
                     }
                     break;
                 }
-                case 14:
+                case GameConfig.unlock_map_4:
                 {
                     UserData.Instance.unlockUserLevel(4);
                     if (!UserData.Instance.isUserAchievementUnlocked(5))
@@ -125,7 +125,7 @@ public class IAPEventHandler
                     }
                     break;
                 }
-                case 20:
+                case GameConfig.unlock_all_fighters_itemprice_id:
                 {
                     Hashtable all_planes = PlaneConfig.Instance.GetPlanes();
                     foreach (DictionaryEntry entry in all_planes)
@@ -139,10 +139,10 @@ public class IAPEventHandler
                     }
                     break;
                 }
-                case 21:
-                case 22:
-                case 23:
-                case 24:
+                case GameConfig.unlock_fighter_1_itemprice_id:
+                case GameConfig.unlock_fighter_2_itemprice_id:
+                case GameConfig.unlock_fighter_3_itemprice_id:
+                case GameConfig.unlock_fighter_4_itemprice_id:
                 {
                     PlanePrice pp = PlanePriceConfig.Instance.getPlanePriceByItemPriceId(item_price_id);
                     if (pp != null)
@@ -155,10 +155,10 @@ public class IAPEventHandler
                     }
                     break;
                 }
-                case 31:
-                case 32:
-                case 33:
-                case 34:
+                case GameConfig.buy_missile_1_itemprice_id:
+                case GameConfig.buy_missile_2_itemprice_id:
+                case GameConfig.buy_missile_3_itemprice_id:
+                case GameConfig.buy_missile_4_itemprice_id:
                 {
                     MissileInfo missile = MissileConfig.Instance.getMissileInfoByItemPriceId(item_price_id);
                     if (missile != null)
