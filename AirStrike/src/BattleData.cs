@@ -16,8 +16,6 @@ public class BattleData
     public BattleInfo  current_battle_info_battletype_1;
     public int max_size_of_history = 32; // 32 battle history
 
-    static Dictionary<string , int> ps = null;  
-    static Dictionary<string , int> pt = null;  
     private BattleData() {
         battle_history_list = new List<BattleInfo>() ;
         initCurrentBattleInfo();
@@ -27,7 +25,6 @@ public class BattleData
     // there is only one current battle info when battle is on toger with battle record
     public void initCurrentBattleInfo()
     {
-        current_battle_info_battletype_1 = null;  // set current battle info to null
         current_battle_info_battletype_1 = new BattleInfo(); // new current battle info
         current_battle_info_battletype_1.battle_record_list = new List<BattleRecordInfo>() ;
     }
@@ -272,7 +269,7 @@ public class BattleData
         {
             // create a new
             BattleResultInfo bri = new BattleResultInfo();
-            bri.nickname_id = int.Parse(de.Key.ToString());
+            bri.nickname_id = (int)de.Key;
             bri.plane_id = 0 ;
             bri.kill = 0 ;
             bri.die = 0 ;

@@ -40,7 +40,6 @@ public class GameData
         XmlSerializer xs = new XmlSerializer(pObject.GetType());
         XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
         xs.Serialize(xmlTextWriter, pObject);
-        memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
         serializedObject = UTF8ByteArrayToString(memoryStream.ToArray());
         return serializedObject;
     }

@@ -645,9 +645,7 @@ public class GameHud : MonoBehaviour
     /// </summary>
     public static int CompareNewestFirst(Transform a, Transform b)
     {
-        string a_name = a.name;
-        string b_name = b.name;
-        return string.Compare(b_name, a_name);
+        return string.Compare(b.name, a.name);
     }
     #region show result when battle over
 
@@ -771,7 +769,6 @@ public class GameHud : MonoBehaviour
     private void OnChangeMissile(AirStrike.Event e)
     {
         OnChangeMissileEvent ev = (OnChangeMissileEvent)e;
-        Equipment equipment = PlaneConfig.Instance.getEquipmentByIdAndType(UserData.Instance.getSelectedPlaneId(), ev.missile_id, "Missile");
 
         // Only ADD reloads the launchers. Every change refreshes the bar counts.
         if (ev.op_state == OPState.ADD)

@@ -26,8 +26,7 @@ public class GameState
 	/// Throws if the state has no table yet; a missing key gives null.
 	/// </summary>
 	public string getStateValueByKey(State state, string key){
-		Hashtable ht = new Hashtable();
-		ht = this.getStateValue(state);
+		Hashtable ht = this.getStateValue(state);
 		return (string)ht[key];
 	}
 	

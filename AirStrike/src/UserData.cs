@@ -201,15 +201,13 @@ public class UserData{
 			Game.Instance.EventMgr.SendEvent(new AirStrike.OnChangeItemEvent(item_id, AirStrike.OPState.ADD));
 		}
 		
-		// A newly gained fuel tank sets the cap first and then fills fuel to that cap. evt2 is
-		// built but never sent, and setUserFuel sends its own NONE event.
+		// A newly gained fuel tank sets the cap first and then fills fuel to that cap; setUserFuel
+		// sends its own NONE event.
 		if(new_item_info.type == GameConfig.Instance.fuel_tank_item_type_id)
 		{
 			AirStrike.OnChangeFuelTankEvent evt = new AirStrike.OnChangeFuelTankEvent();
 			Game.Instance.EventMgr.SendEvent(evt);
 			setMaxFuel(new_item_info.max);
-			AirStrike.OnChangeFuelEvent evt2 = new AirStrike.OnChangeFuelEvent();
-			evt2.op_state = AirStrike.OPState.ADD;
 			setUserFuel(new_item_info.max);
 		}
 
@@ -982,9 +980,7 @@ public class UserData{
 		}
 		foreach(DictionaryEntry item in plane_missile_list)
 		{//补足各飞机武器
-			// The keys are boxed ints. The round trip through a string gives back the same int
-			// used to index the table.
-			int key = int.Parse(item.Key.ToString());
+			int key = (int)item.Key;
 			int num = (int)plane_missile_list[key];
 			
 			int subtracted = num - getUserMissileNum(key);
