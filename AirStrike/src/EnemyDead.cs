@@ -14,25 +14,25 @@ public class EnemyDead : FlightOnDead {
 		string DeathReason = "";
 		string KillerType    = "";
 		
-		string Player    = "";
-		string PlayerType    = "";
+		string Victim    = "";
+		string VictimType    = "";
 		
 		if(killer) {
 			Killer = killer.name;
 			KillerType = killer.tag;
 			DeathReason = "";
 		}
-		Player = this.gameObject.name;
+		Victim = this.gameObject.name;
         if(gameObject)
         {
-		    PlayerType = this.gameObject.tag;
+		    VictimType = this.gameObject.tag;
         }
-        int index = FXUtils.extractNumberFromString(Player, 2);
+        int index = FXUtils.extractNumberFromString(Victim, 2);
         if(index > 0)
         {
-            BattleData.Instance.InsertNickname(index, PlayerType);
+            BattleData.Instance.InsertNickname(index, VictimType);
         }
-		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Player,KillerType,PlayerType,DeathReason));
+		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Victim,KillerType,VictimType,DeathReason));
 
 		base.OnDead(killer); 
 	}

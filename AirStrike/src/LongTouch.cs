@@ -21,7 +21,7 @@ public class LongTouch : MonoBehaviour
 
     #endregion
 
-    #region NONE_LIFECYCLE_FUCNTIONS
+    #region NONE_LIFECYCLE_FUNCTIONS
 
     // 挂载这个脚本的GameObject被按下的时候执行
     private void OnPress(bool isPressed)

@@ -12,20 +12,20 @@ public class PlayerDead : FlightOnDead {
 		string DeathReason = "";
 		string KillerType    = "";
 		
-		string Player    = "";
-		string PlayerType    = "";
+		string Victim    = "";
+		string VictimType    = "";
 		
 		if(killer) {
 			Killer = killer.name;
 			KillerType = killer.tag;
 			DeathReason = "";
 		}
-		Player = this.gameObject.name;
+		Victim = this.gameObject.name;
         if (gameObject)
         {
-            PlayerType = gameObject.tag;
+            VictimType = gameObject.tag;
         }
-		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Player,KillerType,PlayerType,DeathReason));
+		Game.Instance.EventMgr.SendEvent(new AirStrike.OnPlaneDeadEvent(Killer,Victim,KillerType,VictimType,DeathReason));
 
 		base.OnDead(killer); 
 		
