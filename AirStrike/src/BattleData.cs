@@ -251,7 +251,7 @@ public class BattleData
         List<int> origin_enemy_nickname_id_list = NicknameConfig.Instance.StringToList(current_battle_info.origin_enemy_nickname_ids, ",");
 
 
-        // 0. make up origin_friend / origin_enemy to bri_list , make index for nickname_id
+        // make up origin_friend / origin_enemy to bri_list , make index for nickname_id
         Hashtable origin_nickname_ht = new Hashtable();
         // Hashtable.Add throws on a duplicate key, so an id listed twice, or in both origin lists,
         // makes this method throw.
@@ -346,7 +346,7 @@ public class BattleData
             }
         }
 
-        // 3. make value to bri_list
+        // make value to bri_list
         for(int i = 0 ; i < bri_list.Count; i++) {
             // those are not in battle record
             if(bri_list[i].kill == 0 && bri_list[i].die == 0 ) {

@@ -17,14 +17,14 @@ public class GameData
 
     private const bool isEncrypted = true; // 是否加密
 
-    // a) byte[] to string
+    // byte[] to string
     private string UTF8ByteArrayToString(byte[] characters)
     {
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
         string constructedString = encoding.GetString(characters);
         return (constructedString);
     }
-    // b) string to byte[] 
+    // string to byte[] 
     private byte[] StringToUTF8ByteArray(string pXmlString)
     {
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
@@ -32,7 +32,7 @@ public class GameData
         return byteArray;
     }
 
-    // b) Here we serialize our UserData object of myData
+    // serializes an object, such as UserData, to XML text
     private string SerializeObject(object pObject)
     {
         string serializedObject = null;
@@ -44,7 +44,7 @@ public class GameData
         return serializedObject;
     }
 
-    // c) De Serialize overview
+    // deserializes XML text to an object of the given type
     // it can be used for all objects
     private object DeserializeObject(string pXmlizedString, System.Type type)
     {
