@@ -43,7 +43,7 @@ public class GameShop : MonoBehaviour
     private void Refresh()
     {
         //When user has bought special_price items then hide normal items.
-        if (UserData.Instance.getUserItemInfoByItemId(GameConfig.cash_15000_and_random_fighter_itemprice_id) != null)
+        if (UserData.Instance.getUserItemInfoByItemId(12) != null)
         {
             grid.GetComponent<UIGrid>().maxPerLine = 5;
         }
@@ -61,14 +61,14 @@ public class GameShop : MonoBehaviour
     {
         Price money_price;
         ItemPrice itemprice;
-        // Box names must be "ShopBox" followed by the item price id, and the buy button inside is
-        // "Buy" plus the same id.
-        int itemprice_id = int.Parse(shopboxes[idx].name.Replace("ShopBox", string.Empty));
-        money_price = ItemPriceConfig.Instance.getPriceByIdAndUnit(itemprice_id, "Money");
-        itemprice = ItemPriceConfig.Instance.getItemPrice(itemprice_id);             
+        // Box names must be "ShopBox" followed by the item id, and the buy button inside is "Buy"
+        // plus the same id.
+        int item_id = int.Parse(shopboxes[idx].name.Replace("ShopBox", string.Empty));
+        money_price = ItemPriceConfig.Instance.getPriceByIdAndUnit(item_id, "Money");
+        itemprice = ItemPriceConfig.Instance.getItemPrice(item_id);             
         if (money_price != null)
         {            
-            shopboxes[idx].transform.FindChild("Buy" + itemprice_id).FindChild("Label").GetComponent<UILabel>().text = "$" + money_price.price + " " +Localization.Get("GameShop.Buy");
+            shopboxes[idx].transform.FindChild("Buy" + item_id).FindChild("Label").GetComponent<UILabel>().text = "$" + money_price.price + " " +Localization.Get("GameShop.Buy");
         }
         if (itemprice != null)
         {
@@ -78,7 +78,7 @@ public class GameShop : MonoBehaviour
         
 
         // Item 20's image follows the owned plane, and plane 4 wins when both are owned.
-        if (itemprice_id == GameConfig.unlock_all_fighters_itemprice_id)
+        if (item_id == 20)
         {
             if (UserData.Instance.getUserPlane(1) != null)
             {
@@ -91,10 +91,10 @@ public class GameShop : MonoBehaviour
         }
         // Owning item 12 hides items 12 and 0 and shows the box at index 6; otherwise the reverse.
         // The index 6 check comes after the id check, so it wins when both match.
-        if (UserData.Instance.getUserItemInfoByItemId(GameConfig.cash_15000_and_random_fighter_itemprice_id) != null)
+        if (UserData.Instance.getUserItemInfoByItemId(12) != null)
         {
-            if (itemprice_id == GameConfig.cash_15000_and_random_fighter_itemprice_id ||
-                itemprice_id == 0)
+            if (item_id == 12 ||
+                item_id == 0)
             {
                 shopboxes[idx].SetActive(false);
             }
@@ -105,8 +105,8 @@ public class GameShop : MonoBehaviour
         }
         else
         {
-            if (itemprice_id == GameConfig.cash_15000_and_random_fighter_itemprice_id||
-                itemprice_id == 0)
+            if (item_id == 12||
+                item_id == 0)
             {
                 shopboxes[idx].SetActive(true);
             }
